@@ -1,3 +1,4 @@
+using System.IO;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.ClibAccess;
 using torneTec.PlatformManagement.Automation;
@@ -30,6 +31,15 @@ namespace torneTec.PlatformManagement.Platforms.Tests
         {
             Automation.Connect();
             return this;
+        }
+
+        /// <summary>Writes an application file of its own and gives its path.</summary>
+        public static string ApplicationFile(string name, params byte[] content)
+        {
+            string directory = Directory.CreateTempSubdirectory().FullName;
+            string path = Path.Combine(directory, name);
+            File.WriteAllBytes(path, content);
+            return path;
         }
     }
 }
