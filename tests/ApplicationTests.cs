@@ -28,6 +28,7 @@ namespace torneTec.PlatformManagement.Platforms.Tests
             host.Automation.LoadRealtimeApplication(path);
 
             Assert.Equal(new byte[] { 1, 2, 3 }, host.Board.Memory);
+            Assert.Equal(100, host.Platform.LoadProgress);
             Assert.Equal(("demo", path), (host.Automation.RealTimeApplication.Name, host.Automation.RealTimeApplication.FullPath));
             Assert.Equal(("demo", path), (ProcessorBoard(host).GetProperty("ApplicationName").Value, ProcessorBoard(host).GetProperty("ApplicationFullPath").Value));
             Assert.Equal(new[] { ("Application", "demo"), ("PPC", "PPC") }, host.Platform.ChildNodes.Select(x => (x.Type, x.DisplayText)));
