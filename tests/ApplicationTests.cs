@@ -16,8 +16,7 @@ namespace torneTec.PlatformManagement.Platforms.Tests
     /// <summary>Jobs 8, 9, 10, 12 and 13: real-time application, flash, flight recorder, platform nodes, dispose.</summary>
     public class ApplicationTests
     {
-        private static IHardwareNode ProcessorBoard(Host host) =>
-            host.Platform.HardwareTreeInternal.FindNodes(x => x.HardwareType == "ProcessorBoard").Single();
+        private static IHardwareNode ProcessorBoard(Host host) => host.Platform.HardwareTreeInternal.ProcessorBoard;
 
         [Fact]
         public void LoadRealtimeApplicationLoadsTheFileOntoTheBoard()

@@ -18,7 +18,7 @@ namespace torneTec.PlatformManagement.Platforms.Tests
         {
             var host = new Host().Connected();
             IMultiprocessorMember member = host.Platform;
-            var processorBoard = (AdvancedHardwareNode<IClibPlatformAccess>)host.Platform.HardwareTreeInternal.FindNodes(x => x.HardwareType == "ProcessorBoard").Single();
+            var processorBoard = (AdvancedHardwareNode<IClibPlatformAccess>)host.Platform.HardwareTreeInternal.ProcessorBoard;
 
             member.ProcessorName = "cpu2";
             member.IsMpMember = true;

@@ -1,6 +1,5 @@
 // Stand-in for the host's automation base: what its automation objects share.
 using System;
-using System.Linq;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.PlatformInterfaces;
 using torneTec.PlatformManagement.Foundation.Utils;
@@ -25,11 +24,9 @@ namespace torneTec.PlatformManagement.Automation
             }
         }
 
-        /// <summary>The platform's "ProcessorBoard" hardware node; there is none while it is disconnected.</summary>
         protected IHardwareNode GetProcessorNode()
         {
-            return Platform.HardwareTreeInternal.FindNodes(x => x.HardwareType == "ProcessorBoard").FirstOrDefault()
-                ?? throw new InvalidOperationException(Platform.PoName + " is not connected.");
+            return Platform.HardwareTreeInternal.ProcessorBoard ?? throw new InvalidOperationException(Platform.PoName + " is not connected.");
         }
 
         protected object ProcessorProperty(string name)

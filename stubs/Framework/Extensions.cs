@@ -1,5 +1,4 @@
 // Stand-in for the host's built-in extensions (torneTec.PlatformManagement.BuiltInExtensions).
-using System.Linq;
 using torneTec.PlatformManagement.PlatformObjects;
 
 namespace torneTec.PlatformManagement.BuiltInExtensions.Instrumentation
@@ -16,8 +15,7 @@ namespace torneTec.PlatformManagement.BuiltInExtensions.Instrumentation
 
         public object GetPlatformInformation(PlatformInformation information)
         {
-            object temperature = platform.HardwareTreeInternal.FindNodes(x => x.HardwareType == "ProcessorBoard")
-                .FirstOrDefault()?.GetProperty("ProcessorTemperature").Value;
+            object temperature = platform.HardwareTreeInternal.ProcessorBoard?.GetProperty("ProcessorTemperature").Value;
             return temperature == null ? "blank" : temperature + " °C";
         }
     }

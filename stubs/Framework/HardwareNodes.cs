@@ -16,6 +16,9 @@ namespace torneTec.PlatformManagement.PlatformObjects.HardwareNodes
 
         public IHardwareNode Root { get; }
 
+        /// <summary>The "ProcessorBoard" node; there is none while the platform is disconnected.</summary>
+        public IHardwareNode ProcessorBoard => FindNodes(x => x.HardwareType == "ProcessorBoard").FirstOrDefault();
+
         public IEnumerable<IHardwareNode> FindNodes(Func<IHardwareNode, bool> match) => Flatten(new[] { Root }).Where(match);
 
         /// <summary>The nodes and all nodes below them.</summary>

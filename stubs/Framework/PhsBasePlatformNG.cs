@@ -182,7 +182,7 @@ namespace torneTec.PlatformManagement.PlatformObjects
         /// <summary>Reads the named properties of the processor board anew; the multiprocessing ProcessorName is the platform's own.</summary>
         protected void UpdateProperties(IEnumerable<string> names)
         {
-            var processorBoard = FindHardwareNode(new[] { HardwareTreeInternal.Root }, x => x.HardwareType == "ProcessorBoard") as HardwareNode;
+            var processorBoard = HardwareTreeInternal.ProcessorBoard as HardwareNode;
             foreach (string name in names)
             {
                 processorBoard?.SetProperty(name, name == "ProcessorName" && this is IMultiprocessorMember member
