@@ -84,7 +84,9 @@ namespace torneTec.PlatformManagement.Platforms.Tests
 
             host.Automation.StopRTP();
 
-            Assert.Equal(SimulatedDS1005Board.BoardLockedError, host.Platform.MessageWrapper.Messages.OfType<ClibError>().Single().MessageCode);
+            Assert.Equal(new[] { SimulatedDS1005Board.BoardLockedError, SimulatedDS1005Board.BoardLockedError },
+                host.Platform.MessageWrapper.Messages.OfType<ClibError>().Select(x => x.MessageCode));
+            Assert.True(host.Board.Locked);
             Assert.Equal((int)ProcessorState.Running, host.Board.ProcessorState);
         }
 

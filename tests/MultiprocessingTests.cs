@@ -60,6 +60,20 @@ namespace torneTec.PlatformManagement.Platforms.Tests
         }
 
         [Fact]
+        public void StopRtpKeepsTheLockItsCallerHolds()
+        {
+            var host = new Host().Connected();
+            IMultiprocessorMember member = host.Platform;
+            member.LoadMPApplication(Host.ApplicationFile("member.ppc", 4), LoadOption.NormalStopApp);
+            host.Board.LockBoard();
+
+            Assert.True(member.StopRtp(true, true));
+            Assert.True(host.Board.Locked);
+            host.Board.UnlockBoard();
+            Assert.False(host.Board.Locked);
+        }
+
+        [Fact]
         public void WaitForHardwareCheckLoopTimesOutWhileTheBoardHasNotBooted()
         {
             var host = new Host().Connected();

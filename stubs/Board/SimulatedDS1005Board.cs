@@ -20,7 +20,7 @@ namespace torneTec.Simulation
         public List<int> OptionalCPUs { get; } = new List<int>();
         public uint BootState { get; set; } = PhsNoErr;
         public int LoadedApplicationState { get; set; }
-        public bool Locked { get; private set; }
+        public bool Locked => lockCount > 0;
         public bool ProgramLocked { get; set; }
         public byte[] Memory { get; set; }
         public byte[] FlashApplication { get; set; }
@@ -62,16 +62,34 @@ namespace torneTec.Simulation
 
         public void ClearOptionalCPUArray() => OptionalCPUs.Clear();
 
+        private int lockOwner;
+        private int lockCount;
+
+        /// <summary>Locks the board for the calling thread; its holder may lock it again, once more to unlock.</summary>
         public void LockBoard()
         {
-            if (Locked)
+            lock (Properties)
             {
-                throw new ClibAccessException(BoardLockedError, "The board is locked.");
+                if (Locked && lockOwner != Environment.CurrentManagedThreadId)
+                {
+                    throw new ClibAccessException(BoardLockedError, "The board is locked.");
+                }
+                lockOwner = Environment.CurrentManagedThreadId;
+                lockCount++;
             }
-            Locked = true;
         }
 
-        public void UnlockBoard() => Locked = false;
+        /// <summary>Releases one lock of the calling thread; a lock that another thread holds stays.</summary>
+        public void UnlockBoard()
+        {
+            lock (Properties)
+            {
+                if (Locked && lockOwner == Environment.CurrentManagedThreadId)
+                {
+                    lockCount--;
+                }
+            }
+        }
 
         public void UnlockProgram() => ProgramLocked = false;
 

@@ -73,7 +73,6 @@ namespace torneTec.PlatformManagement.Platforms
                                 initResult = base.Loader.StartHardwareCheckLoop();
                                 if (initResult)
                                 {
-                                    platformAccess.ClibAccess.UnlockBoard(); // the wait locks the board itself
                                     result = WaitForHardwareCheckLoop(platformAccess, 2000);
                                     if (result)
                                     {
