@@ -13,7 +13,7 @@ using Xunit;
 
 namespace torneTec.PlatformManagement.Platforms.Tests
 {
-    /// <summary>Jobs 8, 9, 10, 12 and 13: real-time application, flash, flight recorder, platform nodes, dispose.</summary>
+    /// <summary>Real-time application, flash, flight recorder, platform nodes, dispose.</summary>
     public class ApplicationTests
     {
         private static IHardwareNode ProcessorBoard(Host host) => host.Platform.HardwareTreeInternal.ProcessorBoard;

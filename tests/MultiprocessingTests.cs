@@ -10,7 +10,7 @@ using Xunit;
 
 namespace torneTec.PlatformManagement.Platforms.Tests
 {
-    /// <summary>Job 11: the platform as a member of a multiprocessing system.</summary>
+    /// <summary>The platform as a member of a multiprocessing system.</summary>
     public class MultiprocessingTests
     {
         [Fact]

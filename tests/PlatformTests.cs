@@ -13,7 +13,7 @@ using Xunit;
 
 namespace torneTec.PlatformManagement.Platforms.Tests
 {
-    /// <summary>Jobs 2 to 7: connection, platform information, board details, memory info, register info, automation.</summary>
+    /// <summary>Connection, platform information, board details, memory info, register info, automation.</summary>
     public class PlatformTests
     {
         [Fact]
