@@ -148,13 +148,13 @@ namespace torneTec.PlatformManagement.Platforms
                 case PlatformInformation.ProcessorTemperature:
                     if (AssociatedExtension != null)
                     {
-                        object results = ((IPlatformInformation)AssociatedExtension).GetPlatformInformation(poInformation);
+                        object extensionResult = ((IPlatformInformation)AssociatedExtension).GetPlatformInformation(poInformation);
 
-                        if (results is string resultString)
+                        if (extensionResult is string resultString)
                         {
                             if (!resultString.Equals("blank", StringComparison.InvariantCultureIgnoreCase))
                             {
-                                return results;
+                                return extensionResult;
                             }
                         }
                     }
@@ -192,9 +192,7 @@ namespace torneTec.PlatformManagement.Platforms
                     {
                         // If the CLIB board not contains gigalink module this message is submiting 
                         // and this function will be terminated
-                        object hasGigaLink = castedProcessorBoard.Source.GetBoardProperty("HasGigalinkModule");
-                        var boolHasGigaLink = (bool)hasGigaLink;
-                        if (!boolHasGigaLink)
+                        if (!(bool)castedProcessorBoard.Source.GetBoardProperty("HasGigalinkModule"))
                         {
                             var msg = NewMessageWithModuleName(new NoGigalinkModule(PoName), PoName);
                             MessageWrapper.Submit(msg);
@@ -303,23 +301,19 @@ namespace torneTec.PlatformManagement.Platforms
         protected override IPNGLoader CreateLoaderWrapper()
         {
             IObjectFactory factory = FeatureManager as IObjectFactory;
-            IPNGLoader result = factory.CreateFromQualifiedName<IPNGLoader>(ObjectFactoryTypeNames.DS1005Loader, false, BoardIndexInternal);
-
-            return result;
+            return factory.CreateFromQualifiedName<IPNGLoader>(ObjectFactoryTypeNames.DS1005Loader, false, BoardIndexInternal);
         }
 
         public override IRealTimeApplication LoadRTApplication(string applicationFullPath, LoadOption options)
         {
-            IRealTimeApplication result = base.LoadRTApplication(applicationFullPath, options);
-            
-            return result;
+            return base.LoadRTApplication(applicationFullPath, options);
         }
 
         public override IRealTimeApplications RTApplications
         {
             get
             {
-                return base.RTApplications; ;
+                return base.RTApplications;
             }
             set
             {
@@ -402,8 +396,7 @@ namespace torneTec.PlatformManagement.Platforms
         {
             get 
             { 
-                 IEnumerable<IIOBoard> result = ioPlatforms.Cast<IIOBoard>();
-                 return result;
+                 return ioPlatforms.Cast<IIOBoard>();
             }
         }
 
@@ -476,8 +469,7 @@ namespace torneTec.PlatformManagement.Platforms
         {
              return StopRtpInternal(hardReset ? LoadOption.HardStopApp : LoadOption.NormalStopApp, true,(affected, tag) =>
             {
-                bool valid = true;
-                return valid;
+                return true;
             }, (affected, tag) =>
             {
             },
@@ -540,8 +532,7 @@ namespace torneTec.PlatformManagement.Platforms
 
         public IRealTimeApplication LoadMPApplication(string applicationFullPath, LoadOption options)
         {
-            IRealTimeApplication result = base.LoadMPApplication(applicationFullPath, options);
-            return result;
+            return base.LoadMPApplication(applicationFullPath, options);
         }
 
         public bool IsMemberApplicationTerminated()
