@@ -37,7 +37,7 @@ namespace torneTec.PlatformManagement.Platforms
         {
             const int PhsNoErr = 10;
             bool result = false;
-            if (platformAccess.GetProcessorState() != 3)
+            if (platformAccess.GetProcessorState() != (int)ProcessorState.Stopped)
             {
                 base.MessageWrapper.Submit(
                     BasePlatformNG.NewMessageWithModuleName(new InfoResetting(base.OwnerPlatform.PoName), base.OwnerPlatform.PoName));
@@ -68,7 +68,7 @@ namespace torneTec.PlatformManagement.Platforms
                             platformAccess.ClibAccess.LockBoard();
                             bootState = platformAccess.GetBootState();
                             int procState = platformAccess.GetProcessorState();
-                            if (bootState != PhsNoErr || procState == 2)
+                            if (bootState != PhsNoErr || procState == (int)ProcessorState.Reset)
                             {
                                 initResult = base.Loader.StartHardwareCheckLoop();
                                 if (initResult)
@@ -148,8 +148,7 @@ namespace torneTec.PlatformManagement.Platforms
             {
                 try
                 {
-                    int appState = 0;
-                    appState = platformAccess.GetLoadedApplicationState();
+                    int appState = platformAccess.GetLoadedApplicationState();
                     if (appState > (int)PhsLoadedApplicationState.PhsLoadedAppTerminated)
                     {
                         result = true;
@@ -189,7 +188,7 @@ namespace torneTec.PlatformManagement.Platforms
         /// Determines whether status of ClibAccess board is ready to lock
         /// </summary>
         /// <param name="error">Error state</param>
-        /// <returns>>True if successful</returns>
+        /// <returns>True if successful</returns>
         public bool SafeLockBoard(out int error)
         {
             error = 0;
