@@ -28,12 +28,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                string method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = NetClient;
+                    return NetClient;
                 }
-                return method_result;
             }
         }
 
@@ -47,12 +45,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                InterfaceConnectionType method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = ConnectionType;
+                    return ConnectionType;
                 }
-                return method_result;
             }
         }
 
@@ -66,12 +62,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                IPmDS1005MemoryInfo method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = MemoryInfo;
+                    return MemoryInfo;
                 }
-                return method_result;
             }
         }
 
@@ -85,12 +79,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                IPmDS1005GeneralSettings method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = GeneralSettings;
+                    return GeneralSettings;
                 }
-                return method_result;
             }
         }
 
@@ -104,12 +96,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                IPmDS1005BoardDetails method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = BoardDetails;
+                    return BoardDetails;
                 }
-                return method_result;
             }
         }
 
@@ -123,12 +113,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                IPmDS1005Assignment method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = Assignment;
+                    return Assignment;
                 }
-                return method_result;
             }
         }
 
@@ -142,12 +130,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                string method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = Name;
+                    return Name;
                 }
-                return method_result;
             }
         }
 
@@ -162,12 +148,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                string method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = DisplayName;
+                    return DisplayName;
                 }
-                return method_result;
             }
         }
 
@@ -182,12 +166,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                string method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = UniqueName;
+                    return UniqueName;
                 }
-                return method_result;
             }
 
         }
@@ -203,12 +185,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                bool method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = IsAssignable;
+                    return IsAssignable;
                 }
-                return method_result;
             }
         }
 
@@ -223,12 +203,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                ConnectionState method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = ConnectionState;
+                    return ConnectionState;
                 }
-                return method_result;
             }
         }
 
@@ -243,12 +221,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                Capabilities method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = Capabilities;
+                    return Capabilities;
                 }
-                return method_result;
             }
         }
 
@@ -263,12 +239,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                PlatformType method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = Type;
+                    return Type;
                 }
-                return method_result;
             }
         }
 
@@ -283,12 +257,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                PlatformCalibrationState method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = CalibrationState;
+                    return CalibrationState;
                 }
-                return method_result;
             }
         }
 
@@ -303,12 +275,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                PlatformProposedCalibrationState method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = ProposedCalibrationState;
+                    return ProposedCalibrationState;
                 }
-                return method_result;
             }
         }
 
@@ -322,12 +292,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                IPmInventoryInformation method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = InventoryInformation;
+                    return InventoryInformation;
                 }
-                return method_result;
             }
         }
 
@@ -342,12 +310,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                IPmIOPlatforms method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = IOPlatforms;
+                    return IOPlatforms;
                 }
-                return method_result;
             }
         }
 
@@ -362,12 +328,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                MeasurementState method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = MeasurementState;
+                    return MeasurementState;
                 }
-                return method_result;
 
             }
         }
@@ -382,12 +346,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                IPmRealTimeApplication method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = RealTimeApplication;
+                    return RealTimeApplication;
                 }
-                return method_result;
             }
         }
 
@@ -401,12 +363,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                object method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = VariableDescriptions;
+                    return VariableDescriptions;
                 }
-                return method_result;
             }
         }
 
@@ -420,12 +380,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                     return m_STAInvoker.Call(staCall);
                 }
 
-                object method_result;
                 using (new torneTec.Common.Automation.AutomationFlag(true))
                 {
-                    method_result = ActiveVariableDescription;
+                    return ActiveVariableDescription;
                 }
-                return method_result;
             }
         }
 
@@ -437,12 +395,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                 return m_STAInvoker.Call<bool>(staCall);
             }
 
-            bool method_result;
             using (new torneTec.Common.Automation.AutomationFlag(true))
             {
-                method_result = CanStartOnlineCalibration();
+                return CanStartOnlineCalibration();
             }
-            return method_result;
         }
 
         bool IPmDS1005Platform.CanStopOnlineCalibration()
@@ -453,12 +409,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                 return m_STAInvoker.Call<bool>(staCall);
             }
 
-            bool method_result;
             using (new torneTec.Common.Automation.AutomationFlag(true))
             {
-                method_result = CanStopOnlineCalibration();
+                return CanStopOnlineCalibration();
             }
-            return method_result;
         }
 
         void IPmDS1005Platform.StartOnlineCalibration()
@@ -533,12 +487,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                 return m_STAInvoker.Call<bool>(staCall);
             }
 
-            bool method_result;
             using (new torneTec.Common.Automation.AutomationFlag(true))
             {
-                method_result = CanStartMeasurement();
+                return CanStartMeasurement();
             }
-            return method_result;
         }
 
 
@@ -550,12 +502,10 @@ namespace torneTec.PlatformManagement.Platforms.Automation
                 return m_STAInvoker.Call<bool>(staCall);
             }
 
-            bool method_result;
             using (new torneTec.Common.Automation.AutomationFlag(true))
             {
-                method_result = CanStopMeasurement();
+                return CanStopMeasurement();
             }
-            return method_result;
         }
 
         void IPmDS1005Platform.StartMeasurement()
