@@ -83,7 +83,7 @@ namespace torneTec.PlatformManagement.Platforms.Automation
 					return m_STAInvoker.Call<int>(new STAInvoker.STACallWrapper<int>(() => ((IPmDS1005RegisterInfo)this).PortAddress));
 				using (new AutomationFlag(true))
 				{
-					return ((PlatformRegisterInfo)this).PortAddress;
+					return PortAddress;
 				}
 			}
 			set
@@ -96,7 +96,7 @@ namespace torneTec.PlatformManagement.Platforms.Automation
 
 				using (new AutomationFlag(true))
 				{
-					((PlatformRegisterInfo)this).PortAddress = value;
+					PortAddress = value;
 				}
 			}
 		}
@@ -109,7 +109,7 @@ namespace torneTec.PlatformManagement.Platforms.Automation
 					return m_STAInvoker.Call<InterfaceConnectionType>(new STAInvoker.STACallWrapper<InterfaceConnectionType>(() => ((IPmDS1005RegisterInfo)this).ConnectionType));
 				using (new AutomationFlag(true))
 				{
-					return ((PlatformRegisterInfo)this).ConnectionType;
+					return ConnectionType;
 				}
 			}
 			set
@@ -122,7 +122,7 @@ namespace torneTec.PlatformManagement.Platforms.Automation
 
 				using (new AutomationFlag(true))
 				{
-					((PlatformRegisterInfo)this).ConnectionType = value;
+					ConnectionType = value;
 				}
 			}
 		}
