@@ -48,7 +48,7 @@ namespace torneTec.PlatformManagement.Platforms.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to [1005] PPC.
+        ///   Looks up a localized string similar to 1815.
         /// </summary>
         internal static string DS_SUBMODUL {
             get {

@@ -11,15 +11,15 @@ namespace torneTec.PlatformManagement.Platforms.Messages1005.Messages
         /// <summary>
         /// Initializes a new instance of the <see cref="NoGigalinkModule"/> class.
         /// </summary>
-        /// <param name="param1">The processors connnection path.</param>
-        public NoGigalinkModule(String param1) : base(Severity.Error)
+        /// <param name="connectionPath">The processors connnection path.</param>
+        public NoGigalinkModule(String connectionPath) : base(Severity.Error)
         {
             ModuleName = "DS1005 PPC Board";
             MainModuleNumber = 6;
             SubModuleNumber = 1815;
             MessageCode = 1;
             DialogFormat = DialogFormat.Ok;
-            AddParameter(param1);
+            AddParameter(connectionPath);
         } 
     }
 
